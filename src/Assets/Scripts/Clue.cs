@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Clue : MonoBehaviour
+{
+    public TextAsset textStrings;
+    public List<Text> clueTextTargets;
+
+    private void Awake()
+    {
+        // pick a random value from the input textasset
+        var text = textStrings.text;
+        var splitText = text.Split('\n');
+        var allText = splitText[Random.Range(0, splitText.Length)];
+        clueTextTargets.ForEach(element =>
+        {
+            element.text = allText;
+        });
+    }
+}
