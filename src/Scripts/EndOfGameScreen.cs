@@ -53,7 +53,7 @@ public class EndOfGameScreen : MonoBehaviour
         Vector3 bigScale = new Vector3(1.2f, 1.2f, 1.2f);
         stampImage.transform.localScale = bigScale;
         stampImage.enabled = true;
-        float duration = (stampCard.length * 0.1f);
+        float duration = stampCard.length * 0.1f;
         float timer = 0;
         audioSource.PlayOneShot(stampCard);
         yield return new WaitForSeconds(stampCard.length * 0.13f);

@@ -46,8 +46,7 @@ public class TapeActionController : MonoBehaviour
     private void UpdateDayCountUI()
     {
         dayDisplay.enabled = true;
-        string countFormatted = $"Day {DayTracker.TOTAL_DAY_COUNT}";
-        dayDisplay.text = countFormatted;
+        dayDisplay.text = $"Day {DayTracker.TOTAL_DAY_COUNT}";
     }
 
     public void StartTape()
@@ -102,8 +101,7 @@ public class TapeActionController : MonoBehaviour
         if(isTapeRunning)
         {
             // check all bobs to see if they are done
-            var checkFinished = allBobs.FindAll(bob => bob.IsFinished());
-            int finishedCount = checkFinished.Count;
+            int finishedCount = allBobs.FindAll(bob => bob.IsFinished()).Count;
             
             if(finishedCount == allBobs.Count)
             {

@@ -51,7 +51,7 @@ public class BobController : MonoBehaviour
             currentWaitTime = Config.inst.AgentWaitTime;
             int randomTapeSeed = UnityEngine.Random.Range(0, 10000);
             System.Random rnd = new System.Random(randomTapeSeed);
-            List<Transform> currentList = new List<Transform>((interactionPoints.OrderBy(item => rnd.Next()).ToList())); // some kind of random seed
+            List<Transform> currentList = interactionPoints.OrderBy(item => rnd.Next()).ToList(); // some kind of random seed
             individualOffset = Config.inst.GetMoveOffset();
 
             if(startLocation != null)
@@ -67,7 +67,7 @@ public class BobController : MonoBehaviour
             if(isSpecial)
             {
                 List<string> startingValues = Config.inst.animationTriggers;
-                orderedAnimationTriggers = new Queue<string>((startingValues.OrderBy(item => rnd.Next()).ToArray()));
+                orderedAnimationTriggers = new Queue<string>(startingValues.OrderBy(item => rnd.Next()).ToArray());
             }
         }
 

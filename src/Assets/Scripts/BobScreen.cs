@@ -13,8 +13,7 @@ public class BobScreen : MonoBehaviour
     {
         image = GetComponent<Image>();
         displayText = GetComponentInChildren<Text>();
-        var text = textStrings.text;
-        var splitText = text.Split('\n');
+        var splitText = textStrings.text.Split('\n');
         var randomString = splitText[Random.Range(0, splitText.Length)];
 
         displayText.text = randomString.ToUpper();

@@ -20,8 +20,7 @@ public class Buildings : MonoBehaviour
             rnd = new System.Random(Random.Range(0, 4444));
         }
         Color randomColor = referenceSpriteRenderer.color;
-        IEnumerable<SpriteRenderer> allAvailableRenderers = GetComponentsInChildren<SpriteRenderer>();
-        foreach (var r in allAvailableRenderers)
+        foreach (var r in GetComponentsInChildren<SpriteRenderer>())
         {
             r.color = randomColor;
         }

@@ -12,8 +12,7 @@ public class Clue : MonoBehaviour
     private void Awake()
     {
         // pick a random value from the input textasset
-        var text = textStrings.text;
-        var splitText = text.Split('\n');
+        var splitText = textStrings.text.Split('\n');
         var allText = splitText[Random.Range(0, splitText.Length)];
         clueTextTargets.ForEach(element =>
         {

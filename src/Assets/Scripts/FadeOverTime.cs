@@ -22,7 +22,7 @@ public class FadeOverTime : MonoBehaviour
         while(timer < fadeTime)
         {
             timer += Time.deltaTime;
-            audioSource.volume = (1f - (timer / fadeTime));
+            audioSource.volume = 1f - timer / fadeTime;
             yield return null;
         }
         audioSource.volume = 0f;

@@ -26,8 +26,7 @@ public class VanController : MonoBehaviour
     public void ActivateVan(BobController targetBob)
     {
         hasGrabbedBob = false;
-        Vector3 startingPosition = transform.position;
-        StartCoroutine(GoGetBob(startingPosition, targetBob.transform));
+        StartCoroutine(GoGetBob(transform.position, targetBob.transform));
     }
 
     IEnumerator GoGetBob(Vector3 startingPosition, Transform theBob)
