@@ -38,8 +38,8 @@ public class TapeActionController : MonoBehaviour
     {
         endOfGameScreen = FindObjectOfType<EndOfGameScreen>();
         allBobs = FindObjectsOfType<BobController>().ToList();
-        int randomBobSpecial = UnityEngine.Random.Range(0, allBobs.Count);
-        allBobs[randomBobSpecial].MakeSpecial();
+        int specialBobIndex = UnityEngine.Random.Range(0, allBobs.Count);
+        allBobs[specialBobIndex].MakeSpecial();
         showEndOfGame.onClick.AddListener(EndOfTape);
     }
 

@@ -19,10 +19,10 @@ public class Buildings : MonoBehaviour
         {
             rnd = new System.Random(Random.Range(0, 4444));
         }
-        Color randomColor = referenceSpriteRenderer.color;
+        Color referenceColor = referenceSpriteRenderer.color;
         foreach (var r in GetComponentsInChildren<SpriteRenderer>())
         {
-            r.color = randomColor;
+            r.color = referenceColor;
         }
 
         wall.sprite = Config.inst.walls[Random.Range(0, Config.inst.walls.Count)];

@@ -13,10 +13,10 @@ public class Clue : MonoBehaviour
     {
         // pick a random value from the input textasset
         var splitText = textStrings.text.Split('\n');
-        var allText = splitText[Random.Range(0, splitText.Length)];
+        var randomString = splitText[Random.Range(0, splitText.Length)];
         clueTextTargets.ForEach(element =>
         {
-            element.text = allText;
+            element.text = randomString;
         });
     }
 }

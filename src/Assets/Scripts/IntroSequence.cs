@@ -35,8 +35,8 @@ public class IntroSequence : MonoBehaviour
         jamLogo.color = Color.white;
         
         yield return new WaitForSeconds(1f);
-        Vector3 scaleThing = Vector3.one * 1.1f;
-        chalkLogo.transform.localScale = scaleThing;
+        Vector3 bigScale = Vector3.one * 1.1f;
+        chalkLogo.transform.localScale = bigScale;
         source.PlayOneShot(clip);
         yield return new WaitForSeconds(0.4f);
         chalkLogo.enabled = true;
@@ -44,7 +44,7 @@ public class IntroSequence : MonoBehaviour
         float popTime = 0.09f;
         while(timer < popTime)
         {
-            chalkLogo.transform.localScale = Vector3.Lerp(scaleThing, Vector3.one, timer / popTime);
+            chalkLogo.transform.localScale = Vector3.Lerp(bigScale, Vector3.one, timer / popTime);
             timer += Time.deltaTime;
             yield return null;
         }
